@@ -38,6 +38,7 @@ namespace Tuner
             recDataStr.data = arrPtr;
             // 结构体转指针
             recDataStr.StructureToPtr(rPtr, false);
+            toneData = Marshal.PtrToStructure<ToneData>(Tuner_Internal.audio_tune(rPtr));
 
             return toneData;
         }

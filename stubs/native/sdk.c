@@ -1,7 +1,8 @@
 /* Stand-in for the native audio SDK, whose plugins native-lib, AudioAnalyze and testTuner are not
  * on these machines. This one file is built under each of the three names. It holds only the
  * functions that the C# code calls: a handle keeps what it is told, and each call prints one line
- * of what it received. No playback, recording or recognition. */
+ * of what it received; testTuner's audio_tune estimates a frame's frequency by autocorrelation.
+ * No playback, recording or recognition. */
 #include <stdint.h>
 #include <stdio.h>
 #include <stdlib.h>
@@ -163,4 +164,51 @@ void audioProcess_audioDispatch(AudioProcess *p, const AudioEvent *e) {
     printf("] tune=[");
     for (int i = 0; i < e->stringNum; i++) printf(i ? ",%d" : "%d", e->tuneArr[i]);
     END_LIST();
+}
+
+/* testTuner. Laid out as Tuner_Internal.RecognizeData; the tuner reads data, frameLength and sampleRate. */
+typedef struct {
+    int8_t *soundArr;
+    int32_t soundLength;
+    float *data;
+    int32_t frameLength;
+    float sampleRate;
+    uint8_t *tuneArr;
+    uint8_t stringNum;
+    int32_t adKey;
+} RecognizeData;
+
+/* Laid out as Tuner.ToneData. */
+typedef struct {
+    float fre;
+} ToneData;
+
+static double autocorrelation(const float *x, int n, int lag) {
+    double sum = 0;
+    for (int i = 0; i + lag < n; i++) sum += (double)x[i] * x[i + lag];
+    return sum;
+}
+
+/* The frame's frequency by autocorrelation: past the first dip, the lag that correlates best is one
+ * period, refined by a parabola through its neighbours; 0 Hz for silence. The struct is overwritten
+ * by the next call. */
+ToneData *audio_tune(const RecognizeData *r) {
+    static ToneData tone;
+    const float *x = r->data;
+    int n = r->frameLength, lag = 1, best = 0;
+    while (lag < n / 2 && autocorrelation(x, n, lag + 1) < autocorrelation(x, n, lag)) lag++;
+    for (double top = 0; lag < n / 2; lag++) {
+        double a = autocorrelation(x, n, lag);
+        if (a > top) top = a, best = lag;
+    }
+    tone.fre = 0;
+    if (best > 0) {
+        double low = autocorrelation(x, n, best - 1) / (n - best + 1);
+        double mid = autocorrelation(x, n, best) / (n - best);
+        double high = autocorrelation(x, n, best + 1) / (n - best - 1);
+        double curve = low - 2 * mid + high;
+        tone.fre = r->sampleRate / (best + (curve != 0 ? 0.5 * (low - high) / curve : 0));
+    }
+    SAY("audio_tune %d samples at %g Hz -> %g Hz", n, r->sampleRate, tone.fre);
+    return &tone;
 }
