@@ -3,7 +3,8 @@ public delegate void TuneCallBackDelegate(float fre);
 public delegate void RecordVolumeDelegate(float volume);
 
 /// <summary>
-/// Keeps the audio callbacks that AudioProcess registers on Android, and the mode in force.
+/// Keeps the audio callbacks that AudioProcess registers on Android, and the mode in force, and hands
+/// each result that the Android audio plugin reports on to its callback.
 /// </summary>
 public class AndroidCallbackHelper
 {
@@ -36,5 +37,23 @@ public class AndroidCallbackHelper
     public void setVolumeCallback(RecordVolumeDelegate callback)
     {
         volumeCallback = callback;
+    }
+
+    public void onStaveResult(int beatIndex, int status)
+    {
+        if (audioMode == StaveMode && staveCallback != null)
+            staveCallback(beatIndex, status);
+    }
+
+    public void onTuneResult(float fre)
+    {
+        if (audioMode == TunerMode && tunerCallback != null)
+            tunerCallback(fre);
+    }
+
+    public void onRecordVolume(float volume)
+    {
+        if (volumeCallback != null)
+            volumeCallback(volume);
     }
 }
