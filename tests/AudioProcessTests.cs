@@ -1,6 +1,8 @@
 using System;
 using System.Runtime.InteropServices;
 using AudioProcess;
+using Tuner;
+using UnityEngine;
 using Xunit;
 using Audio = AudioProcess.AudioProcess;
 
@@ -100,5 +102,49 @@ public class AudioProcessTests
         }
         Assert.False(Audio.isInUkuleleArr(new[] { 4, 3 }, 0, 3));
         Assert.False(Audio.isInUkuleleArr(new[] { 0, 3 }, 4, 3));
+    }
+
+    [Fact]
+    public void TunerFindsTheFrequencyOfASineFrame()
+    {
+        foreach (float frequency in new[] { 440f, 82.41f })
+        {
+            float[] frame = new float[4096];
+            for (int i = 0; i < frame.Length; i++)
+                frame[i] = MathF.Sin(2 * MathF.PI * frequency * i / 44100f);
+            RecognizeData recData = new RecognizeData { data = frame, frameLength = frame.Length, sampleRate = 44100f };
+            Assert.InRange(Tuner.Tuner.audio_tune(recData).fre, frequency * 0.99f, frequency * 1.01f);
+        }
+    }
+
+    [Fact]
+    public void AndroidResultsReachOnlyTheCallbackOfTheModeInForce()
+    {
+        float tuned = 0, volume = 0;
+        int beat = -1;
+        Application.platform = RuntimePlatform.Android;
+        try
+        {
+            Audio.audioCallBackWith<TuneCallBackDelegate>(fre => tuned = fre, 2);
+            Audio.setRecordVolumeCallback(level => volume = level);
+            AndroidCallbackHelper.instance.onTuneResult(440f);
+            Assert.Equal(440f, tuned);
+
+            Audio.audioCallBackWith<CallBackDelegate>((beatIndex, status) => beat = beatIndex, 1);
+            AndroidCallbackHelper.instance.onTuneResult(330f);
+            AndroidCallbackHelper.instance.onStaveResult(3, 1);
+            Assert.Equal(440f, tuned);
+            Assert.Equal(3, beat);
+
+            Audio.setAndroidCallbackNone();
+            AndroidCallbackHelper.instance.onStaveResult(4, 1);
+            AndroidCallbackHelper.instance.onRecordVolume(0.5f);
+            Assert.Equal(3, beat);
+            Assert.Equal(0.5f, volume);
+        }
+        finally
+        {
+            Application.platform = RuntimePlatform.LinuxPlayer;
+        }
     }
 }
