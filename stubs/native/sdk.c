@@ -196,7 +196,8 @@ ToneData *audio_tune(const RecognizeData *r) {
     static ToneData tone;
     const float *x = r->data;
     int n = r->frameLength, lag = 1, best = 0;
-    while (lag < n / 2 && autocorrelation(x, n, lag + 1) < autocorrelation(x, n, lag)) lag++;
+    double previous = autocorrelation(x, n, lag), next;
+    while (lag < n / 2 && (next = autocorrelation(x, n, lag + 1)) < previous) previous = next, lag++;
     for (double top = 0; lag < n / 2; lag++) {
         double a = autocorrelation(x, n, lag);
         if (a > top) top = a, best = lag;
