@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using UnityEngine.UI;
 using Xunit;
 
 // The engine's stand-in and the SDK are static: one test at a time.
@@ -11,14 +10,6 @@ using Xunit;
 
 public class PanelTests
 {
-    /// <summary>A child GameObject of parent with a T on it, as a scene would hold it.</summary>
-    internal static T add<T>(GameObject parent, string name) where T : Component, new()
-    {
-        GameObject go = new GameObject(name);
-        go.transform.parent = parent.transform;
-        return go.AddComponent<T>();
-    }
-
     internal static StringWriter captureOutput()
     {
         StringWriter output = new StringWriter();
@@ -48,19 +39,7 @@ public class PanelTests
     [Fact]
     public void HongBaoPanelOpensTheEnvelopeGoesToThePageAndCloses()
     {
-        GameObject root = new GameObject("HongBaoPanel");
-        HongBaoPanel panel = root.AddComponent<HongBaoPanel>();
-        panel.closeBtn = add<Button>(root, "closeBtn");
-        panel.openBtn = add<Button>(root, "openBtn");
-        panel.goBtn = add<Button>(root, "goBtn");
-        panel.nameText = add<Text>(root, "nameText");
-        panel.amountText = add<Text>(root, "amountText");
-        panel.anim = add<Animator>(root, "anim");
-        panel.anim.enabled = false;
-        panel.closeBtn.gameObject.SetActive(false);
-        panel.hbDesc = "Happy tuning";
-        panel.hbAmount = "8.88";
-        root.SendMessage("Start");
+        HongBaoPanel panel = Scene.hongBaoPanel("Happy tuning", "8.88");
 
         click(panel.openBtn);
         Assert.Equal("Happy tuning", panel.nameText.text);
@@ -74,7 +53,7 @@ public class PanelTests
         Assert.Equal(1, PlayerPrefs.GetInt("HONGBAO_HASOPEN"));
 
         click(panel.closeBtn);
-        Assert.False(root.activeSelf);
+        Assert.False(panel.gameObject.activeSelf);
     }
 
     [Fact]

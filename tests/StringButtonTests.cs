@@ -1,46 +1,11 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using UnityEngine.UI;
-using UtilExtend;
 using Xunit;
+using static Scene;
 
 public class StringButtonTests
 {
-    private readonly Sprite spUncheck = new Sprite { name = "uncheck" };
-    private readonly Sprite spChecked = new Sprite { name = "checked" };
-
-    private static Sprite[] sprites(params string[] names)
-    {
-        return System.Array.ConvertAll(names, name => new Sprite { name = name });
-    }
-
-    /// <summary>A string button laid out as its scene has it, woken and started.</summary>
-    private StringButton build()
-    {
-        CCStaveSpriteSet spriteSet = new GameObject("spriteSet").AddComponent<CCStaveSpriteSet>();
-        spriteSet.tunerSprites = sprites("E", "F");
-        spriteSet.chordNameSprites = sprites("b", "#");
-        spriteSet.transparent = new Sprite { name = "transparent" };
-
-        GameObject root = new GameObject("StringButton");
-        GameObject bgImg = PanelTests.add<Image>(root, "bgImg").gameObject;
-        PanelTests.add<Image>(bgImg, "SelectedFlagImg").gameObject.SetActive(false);
-        PanelTests.add<Image>(root, "name");
-        PanelTests.add<Image>(PanelTests.add<Image>(root, "name1").gameObject, "Image");
-        StringButton button = root.AddComponent<StringButton>();
-        button.spUncheck = spUncheck;
-        button.spChecked = spChecked;
-        button.setSpriteSet(spriteSet);
-        root.SendMessage("Start");
-        return button;
-    }
-
-    private static Image image(StringButton button, string name)
-    {
-        return GameObjectPanelExtend.getChildByName(button.gameObject, name).GetComponent<Image>();
-    }
-
     private static void click(StringButton button)
     {
         EventTriggerListener.Get(button.gameObject).OnPointerClick(new PointerEventData());
@@ -49,7 +14,7 @@ public class StringButtonTests
     [Fact]
     public void StringButtonShowsItsNameTogglesOnClickAndShowsTheSelection()
     {
-        StringButton button = build();
+        StringButton button = stringButton();
         List<string> calls = new List<string>();
         button.index = 3;
         button.clickImpl = (index, check) => calls.Add(index + " " + check);
@@ -61,12 +26,12 @@ public class StringButtonTests
 
         click(button);
         Assert.True(button.isCheck);
-        Assert.Same(spChecked, image(button, "bgImg").sprite);
+        Assert.Equal("checked", image(button, "bgImg").sprite.name);
         Assert.Equal(Color.black, image(button, "name").color);
 
         click(button);
         Assert.Equal(new[] { "3 True", "3 False" }, calls);
-        Assert.Same(spUncheck, image(button, "bgImg").sprite);
+        Assert.Equal("uncheck", image(button, "bgImg").sprite.name);
         Assert.Equal(new Color(0x7E / 255f, 0xCF / 255f, 0xF4 / 255f, 1f), image(button, "name").color);
 
         button.setSelect(true);
@@ -77,7 +42,7 @@ public class StringButtonTests
     [Fact]
     public void StringNameWithAnAccidentalShowsTheLetterWithAFlatOrSharpAndAnEmptyNameIsTransparent()
     {
-        StringButton button = build();
+        StringButton button = stringButton();
 
         button.setStringName("Eb");
         Assert.Equal("E", image(button, "name1").sprite.name);
@@ -96,7 +61,7 @@ public class StringButtonTests
     [Fact]
     public void DisabledStringButtonIsDimmedAndIgnoresClicks()
     {
-        StringButton button = build();
+        StringButton button = stringButton();
         bool called = false;
         button.clickImpl = (index, check) => called = true;
 
