@@ -15,6 +15,12 @@ public class AudioProcessTests
         return bytes;
     }
 
+    // glibc's allocator counts; hblkhd is the bytes held in blocks large enough to be mapped on their own.
+    private struct MallocInfo { public nuint arena, ordblks, smblks, hblks, hblkhd, usmblks, fsmblks, uordblks, fordblks, keepcost; }
+
+    [DllImport("libc.so.6")]
+    private static extern MallocInfo mallinfo2();
+
     [Fact]
     public void SessionFromCreateToFreeReadsTheVolumeBackAndRunsTheTracks()
     {
@@ -115,6 +121,12 @@ public class AudioProcessTests
             RecognizeData recData = new RecognizeData { data = frame, frameLength = frame.Length, sampleRate = 44100f };
             Assert.InRange(Tuner.Tuner.audio_tune(recData).fre, frequency * 0.99f, frequency * 1.01f);
         }
+
+        // A frame at the head of a long recording: no buffer audio_tune allocates for it stays behind.
+        float[] recording = new float[10 << 20];
+        long mapped = (long)mallinfo2().hblkhd;
+        Tuner.Tuner.audio_tune(new RecognizeData { data = recording, frameLength = 1024, sampleRate = 44100f });
+        Assert.True((long)mallinfo2().hblkhd - mapped < recording.Length * sizeof(float));
     }
 
     [Fact]

@@ -146,6 +146,7 @@ namespace AudioProcess
             {
                 AudioProcess_Internal.audioProcess_setChordInfor(audioProcessPtr, aPtr, length, capo, key);
             }
+            Marshal.FreeHGlobal(aPtr);
             
             Debug.Log("_________AudioProcess_______ audioProcess_setChordInfor");
         }

@@ -31,7 +31,7 @@ namespace Tuner
             recDataStr = new Tuner_Internal.RecognizeData();
 
             // 数组转指针
-            arrPtr = recData.data.unConvertArr(false);
+            Marshal.Copy(recData.data, 0, arrPtr, arrLength);
             
             recDataStr.sampleRate = recData.sampleRate;
             recDataStr.frameLength = recData.frameLength;
@@ -39,6 +39,8 @@ namespace Tuner
             // 结构体转指针
             recDataStr.StructureToPtr(rPtr, false);
             toneData = Marshal.PtrToStructure<ToneData>(Tuner_Internal.audio_tune(rPtr));
+            Marshal.FreeHGlobal(arrPtr);
+            Marshal.FreeHGlobal(rPtr);
 
             return toneData;
         }
