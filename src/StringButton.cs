@@ -1,8 +1,6 @@
-using System;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UtilExtend;
-using Tuner;
 
 public class StringButton : MonoBehaviour {
 

@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
 using PtrConvert;
-using AudioProcess;
 
 namespace Tuner
 {
