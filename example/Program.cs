@@ -112,7 +112,7 @@ public static class Program
         Console.WriteLine("tuner on a 440 Hz frame: " + Tuner.Tuner.audio_tune(recData).fre + " Hz");
 
         Application.platform = RuntimePlatform.Android;
-        Audio.audioCallBackWith<TuneCallBackDelegate>(fre => Console.WriteLine("tuner callback: " + fre + " Hz"), 2);
+        Audio.audioCallBackWith<TuneCallBackDelegate>(fre => Console.WriteLine("tuner callback: " + fre + " Hz"), AndroidCallbackHelper.TunerMode);
         AndroidCallbackHelper.instance.onTuneResult(440f);
 
         Audio.pause();

@@ -137,12 +137,12 @@ public class AudioProcessTests
         Application.platform = RuntimePlatform.Android;
         try
         {
-            Audio.audioCallBackWith<TuneCallBackDelegate>(fre => tuned = fre, 2);
+            Audio.audioCallBackWith<TuneCallBackDelegate>(fre => tuned = fre, AndroidCallbackHelper.TunerMode);
             Audio.setRecordVolumeCallback(level => volume = level);
             AndroidCallbackHelper.instance.onTuneResult(440f);
             Assert.Equal(440f, tuned);
 
-            Audio.audioCallBackWith<CallBackDelegate>((beatIndex, status) => beat = beatIndex, 1);
+            Audio.audioCallBackWith<CallBackDelegate>((beatIndex, status) => beat = beatIndex, AndroidCallbackHelper.StaveMode);
             AndroidCallbackHelper.instance.onTuneResult(330f);
             AndroidCallbackHelper.instance.onStaveResult(3, 1);
             Assert.Equal(440f, tuned);

@@ -51,11 +51,11 @@ namespace AudioProcess
             Debug.Log("_________AudioProcess_______ audioCallBackWith mode=" + mode);
             if (PlatformUtil.isAndroid())
             {
-                if (mode == 1)
+                if (mode == AndroidCallbackHelper.StaveMode)
                 {
                     AndroidCallbackHelper.instance.setStaveCallback(handler as CallBackDelegate);
                     AndroidCallbackHelper.instance.setAudioMode(AndroidCallbackHelper.StaveMode);
-                } else if (mode == 2)
+                } else if (mode == AndroidCallbackHelper.TunerMode)
                 {
                     AndroidCallbackHelper.instance.setTunerCallback(handler as TuneCallBackDelegate);
                     AndroidCallbackHelper.instance.setAudioMode(AndroidCallbackHelper.TunerMode);
