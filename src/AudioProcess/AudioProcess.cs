@@ -8,17 +8,8 @@ namespace AudioProcess
     public class AudioProcess
     {
         public static int create(float rate, int mode, int ver) {
-            IntPtr rPtr = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(float)));
-            IntPtr vPtr = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(int)));
-            
-            PtrConvert.PtrConvert.StructureToPtr(ver, vPtr, false);
-            PtrConvert.PtrConvert.StructureToPtr(rate, rPtr, false);
-            
             audioProcessPtr = AudioProcess_Internal.audioProcess_new((int)rate);
             Debug.Log("_________AudioProcess_______ audioProcess_new");
-            
-            Marshal.FreeHGlobal(rPtr);
-            Marshal.FreeHGlobal(vPtr);
 
             Debug.Log("_________AudioProcess_______ setFilterDB -54");
             AudioProcess_Internal.setFilterDB(-48);
@@ -78,10 +69,9 @@ namespace AudioProcess
         public static void audioDispatch(AudioEvent audioEvent)
         {
             Debug.Log("_________AudioProcess_______ audioDispatch audioEvent duration = " + audioEvent.duration);
-            IntPtr aPtr;
             IntPtr sArrPtr = IntPtr.Zero;
             IntPtr tuneArrPtr = IntPtr.Zero;
-            aPtr = unConvertAudioEvent(audioEvent, ref sArrPtr, ref tuneArrPtr);
+            IntPtr aPtr = unConvertAudioEvent(audioEvent, ref sArrPtr, ref tuneArrPtr);
 
             if (!PlatformUtil.isWin())
             {
@@ -136,10 +126,8 @@ namespace AudioProcess
         /// <param name="key">乐曲的key  C - B 12个调</param>
         public static void setChordInfor(int[] tuneArr, int capo, int key)
         {
-            IntPtr aPtr;
-            int length = 0;
-            length = tuneArr.Length;
-            aPtr = tuneArr.unConvertArr(false);
+            int length = tuneArr.Length;
+            IntPtr aPtr = tuneArr.unConvertArr(false);
 
             if (!PlatformUtil.isWin())
             {
@@ -197,8 +185,7 @@ namespace AudioProcess
         public static void addAudioTrackFileName(string fileName, int duration)
         {
             Debug.Log("_________AudioProcess_______ addAudioTrackFile duration= " + duration + " Name = " + fileName);
-            IntPtr aPtr = IntPtr.Zero;
-            aPtr = Marshal.StringToHGlobalAuto(fileName);
+            IntPtr aPtr = Marshal.StringToHGlobalAuto(fileName);
             AudioProcess_Internal.audioProcess_addAudioTrackFileName(audioProcessPtr, duration, aPtr);
             Marshal.FreeHGlobal(aPtr);
         }
@@ -275,8 +262,7 @@ namespace AudioProcess
         }
         
         public static int getPlayVolume() {
-            int volume = 0;
-            volume = AudioProcess_Internal.audioProcess_getAudioPlayVolume(audioProcessPtr);
+            int volume = AudioProcess_Internal.audioProcess_getAudioPlayVolume(audioProcessPtr);
             Debug.Log("_________AudioProcess_______ getPlayVolume = " + volume);
             return volume;
         }
@@ -345,7 +331,7 @@ namespace AudioProcess
                     ++fretCounts;
                 }
             }
-            int[] dataArr = (int[]) new int[fretCounts * 2];
+            int[] dataArr = new int[fretCounts * 2];
             int rateIndex = 0;
 
             for (int i = 0; i < length; ++i) {
@@ -364,12 +350,10 @@ namespace AudioProcess
         //   3 -2     3 3      3 7      3 0
 
         public static bool isInUkuleleArr(int[] dataArr, int x , int y) {
-            int length = 0;
+            int length = dataArr.Length / 2;
             bool isfind = false;
             int strNum = 0;
             int fre = 0;
-
-            length = dataArr.Length / 2;
 
             for (int i = 0; i < length; ++i) {
                 strNum = dataArr[i * 2];
@@ -475,8 +459,7 @@ namespace AudioProcess
 
         public static IntPtr unConvertAudioEvent(AudioEvent audioEvent, ref IntPtr sPtr, ref IntPtr tPtr) {
             IntPtr aPtr = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(AudioProcess_Internal.AudioEvent)));
-            AudioProcess_Internal.AudioEvent audioEventStr;
-            audioEventStr = new AudioProcess_Internal.AudioEvent();
+            AudioProcess_Internal.AudioEvent audioEventStr = new AudioProcess_Internal.AudioEvent();
 
             if (audioEvent.soundArr != null) {
                 IntPtr soundArrPtr = audioEvent.soundArr.unConvertArr(false);

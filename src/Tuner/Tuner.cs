@@ -17,17 +17,13 @@ namespace Tuner
         public static extern float __audio_tune(IntPtr data, int length, float samplate);
         
         public static ToneData audio_tune(RecognizeData recData) {
-            ToneData toneData;
-            toneData = new ToneData();
-            
             IntPtr rPtr = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(Tuner_Internal.RecognizeData)));
 
             Int32 arrLength = recData.frameLength;
 
             IntPtr arrPtr = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(float)) * arrLength);
 
-            Tuner_Internal.RecognizeData recDataStr;
-            recDataStr = new Tuner_Internal.RecognizeData();
+            Tuner_Internal.RecognizeData recDataStr = new Tuner_Internal.RecognizeData();
 
             // 数组转指针
             Marshal.Copy(recData.data, 0, arrPtr, arrLength);
@@ -37,7 +33,7 @@ namespace Tuner
             recDataStr.data = arrPtr;
             // 结构体转指针
             recDataStr.StructureToPtr(rPtr, false);
-            toneData = Marshal.PtrToStructure<ToneData>(Tuner_Internal.audio_tune(rPtr));
+            ToneData toneData = Marshal.PtrToStructure<ToneData>(Tuner_Internal.audio_tune(rPtr));
             Marshal.FreeHGlobal(arrPtr);
             Marshal.FreeHGlobal(rPtr);
 
