@@ -89,7 +89,7 @@ public class StringButton : MonoBehaviour {
         // A name longer than one character is split into a base letter and an accidental: "Eb"
         // shows sprite "E" plus the flat image, any other second character shows the sharp image.
         // Characters after the second are ignored.
-        string rxName = name;
+        string letter = name;
         nameStr = name;
         if (nameObj == null)
         {
@@ -110,12 +110,12 @@ public class StringButton : MonoBehaviour {
         {
             if (name.Length > 1)
             {
-                rxName = name.Substring(0, 1);
-                string tag = name.Substring(1, 1);
-                Sprite tempSp = GameObjectPanelExtend.clone<Sprite>(spriteSet.getTunerSprite(rxName));
+                letter = name.Substring(0, 1);
+                string accidental = name.Substring(1, 1);
+                Sprite tempSp = GameObjectPanelExtend.clone<Sprite>(spriteSet.getTunerSprite(letter));
                 GameObjectPanelExtend.setSpriteWithoutChangeSize(name1Obj, tempSp);
 
-                if (tag.Equals("b"))
+                if (accidental.Equals("b"))
                 {
                     GameObjectPanelExtend.setSprite(subNameObj, sp_b_l, true);
                 }
@@ -128,7 +128,7 @@ public class StringButton : MonoBehaviour {
             }
             else
             {
-                Sprite tempSp = GameObjectPanelExtend.clone<Sprite>(spriteSet.getTunerSprite(rxName));
+                Sprite tempSp = GameObjectPanelExtend.clone<Sprite>(spriteSet.getTunerSprite(letter));
                 GameObjectPanelExtend.setSpriteWithoutChangeSize(nameObj, tempSp);
 
                 GameObjectPanelExtend.setVisible(nameObj, true);
@@ -149,7 +149,7 @@ public class StringButton : MonoBehaviour {
         if (selectedFlagObj == null) return;
 
         isSelected = selected;
-        if ((selectedFlagObj != null))
+        if (selectedFlagObj != null)
         {
             GameObjectPanelExtend.setVisible(selectedFlagObj, selected);
         }

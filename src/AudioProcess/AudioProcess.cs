@@ -332,14 +332,14 @@ namespace AudioProcess
                 }
             }
             int[] dataArr = new int[fretCounts * 2];
-            int rateIndex = 0;
+            int pairIndex = 0;
 
             for (int i = 0; i < length; ++i) {
                 int fret = fretArr[i];
                 if (fret != -1) {
-                    dataArr[rateIndex * 2] = (i + stringBegin);
-                    dataArr[rateIndex * 2 + 1] = fret;
-                    ++rateIndex;
+                    dataArr[pairIndex * 2] = (i + stringBegin);
+                    dataArr[pairIndex * 2 + 1] = fret;
+                    ++pairIndex;
                 }
             }
             return dataArr;
@@ -353,96 +353,96 @@ namespace AudioProcess
             int length = dataArr.Length / 2;
             bool isfind = false;
             int strNum = 0;
-            int fre = 0;
+            int fret = 0;
 
             for (int i = 0; i < length; ++i) {
                 strNum = dataArr[i * 2];
-                fre = dataArr[i * 2 + 1];
+                fret = dataArr[i * 2 + 1];
 
                 if (strNum == 0) {
                     if (x == 0) {
-                        if ((y - fre) == 0) {
+                        if ((y - fret) == 0) {
                             isfind = true;
                         }
                     }
                     else if (x == 1) {
-                        if ((y - fre) == 5) {
+                        if ((y - fret) == 5) {
                             isfind = true;
                         }
                     }
                     else if (x == 2) {
-                        if ((y - fre) == 9) {
+                        if ((y - fret) == 9) {
                             isfind = true;
                         }
                     }
                     else if (x == 3) {
-                        if ((y - fre) == 2) {
+                        if ((y - fret) == 2) {
                             isfind = true;
                         }
                     }
                 }
                 else if (strNum == 1) {
                     if (x == 0) {
-                        if ((y - fre) == -5) {
+                        if ((y - fret) == -5) {
                             isfind = true;
                         }
                     }
                     else if (x == 1) {
-                        if ((y - fre) == 0) {
+                        if ((y - fret) == 0) {
                             isfind = true;
                         }
                     }
                     else if (x == 2) {
-                        if ((y - fre) == 4) {
+                        if ((y - fret) == 4) {
                             isfind = true;
                         }
                     }
                     else if (x == 3) {
-                        if ((y - fre) == -3) {
+                        if ((y - fret) == -3) {
                             isfind = true;
                         }
                     }
                 }
                 else if (strNum == 2) {
                     if (x == 0) {
-                        if ((y - fre) == -9) {
+                        if ((y - fret) == -9) {
                             isfind = true;
                         }
                     }
                     else if (x == 1) {
-                        if ((y - fre) == -4) {
+                        if ((y - fret) == -4) {
                             isfind = true;
                         }
                     }
                     else if (x == 2) {
-                        if ((y - fre) == 0) {
+                        if ((y - fret) == 0) {
                             isfind = true;
                         }
                     }
                     else if (x == 3) {
-                        if ((y - fre) == -7) {
+                        if ((y - fret) == -7) {
                             isfind = true;
                         }
                     }
                 }
                 else if (strNum == 3) {
                     if (x == 0) {
-                        if ((y - fre) == -2) {
+                        if ((y - fret) == -2) {
                             isfind = true;
                         }
                     }
                     else if (x == 1) {
-                        if ((y - fre) == 3) {
+                        if ((y - fret) == 3) {
                             isfind = true;
                         }
                     }
                     else if (x == 2) {
-                        if ((y - fre) == 7) {
+                        if ((y - fret) == 7) {
                             isfind = true;
                         }
                     }
                     else if(x == 3) {
-                        if ((y - fre) == 0) {
+                        if ((y - fret) == 0) {
                             isfind = true;
                         }
                     }
