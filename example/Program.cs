@@ -7,7 +7,7 @@ using Audio = AudioProcess.AudioProcess;
 
 /// <summary>
 /// The start: does Unity's part (builds the objects, wakes and starts them, sends the clicks) and
-/// drives each job once, printing one line per result.
+/// drives each part of the app and its audio SDK once, printing one line per result.
 /// </summary>
 public static class Program
 {
