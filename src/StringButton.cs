@@ -149,10 +149,7 @@ public class StringButton : MonoBehaviour {
         if (selectedFlagObj == null) return;
 
         isSelected = selected;
-        if (selectedFlagObj != null)
-        {
-            GameObjectPanelExtend.setVisible(selectedFlagObj, selected);
-        }
+        GameObjectPanelExtend.setVisible(selectedFlagObj, selected);
     }
 
     /// <summary>
